@@ -17,7 +17,6 @@ public class MoveScript : MonoBehaviour
 
     public void Start()
     {
-        _angle = _angle;
         offset = new Vector2(Mathf.Sin(_angle), Mathf.Cos(_angle)) * Radius;
         rojo.transform.position = offset;
 
