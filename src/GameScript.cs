@@ -53,7 +53,7 @@ public class GameScript : MonoBehaviour
         if (miliSecondsCount >= frecuency)
         {
 
-            GameObject auxCircle = (GameObject)Instantiate(Resources.Load("Prefabs/Circle"));
+            Instantiate(Resources.Load("Prefabs/Circle"));
             miliSecondsCount = 0;
         }
     }
