@@ -11,7 +11,7 @@ public class MoveScript : MonoBehaviour
     public GameObject verde;
     public GameObject amarillo;
     private bool right;
-    private float frequence = 100;
+    private float frequency = 100;
     private float RotateSpeed = 2;
     private float Radius = 33;
 
@@ -51,7 +51,7 @@ public class MoveScript : MonoBehaviour
                 }
                 //Pequeña involución de la velocidad respecto los PPS (puntos por segundo)
                 miliSecondsCount += Time.deltaTime * 1000;
-                if (miliSecondsCount >= frequence && RotateSpeed < 4)
+                if (miliSecondsCount >= frequency && RotateSpeed < 4)
                 {
                     RotateSpeed += 0.2F;
                     miliSecondsCount = 0;
