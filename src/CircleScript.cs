@@ -48,7 +48,7 @@ public class CircleScript : MonoBehaviour
                 color = Random.Range(0, 3);
             }
 
-            //Diferentes colores se1gún el tipo de cículo
+            //Diferentes colores según el tipo de círculo
             switch(color)
             {
                 case 0:
