@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/JOBS.md, through the scenes that the start builds, then the rules they rest on.
+// One test for each thing the game does, through the scenes that the start builds, then the rules they rest on.
 // The engine's state is static, as Unity's is: the tests of this one class run one at a time, each from
 // a fresh start with PlayerPrefs emptied.
 public class JobTests
